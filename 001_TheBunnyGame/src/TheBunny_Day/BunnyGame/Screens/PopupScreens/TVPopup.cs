@@ -1,0 +1,80 @@
+using System;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using XNALibrary;
+
+namespace TheBunnyGame
+{
+    public class TVPopup : Screen
+    {
+        Sprite popup;
+        public TVPopup()
+        {
+
+            popup = new Sprite("tv");
+            currentScreenState = ScreenState.INITIALIZING;
+            IsPopup = true;
+        }
+
+        public override void LoadContent()
+        {
+            popup.LoadContent(GameManager.content);
+            base.LoadContent();
+        }
+
+        public override void HandleInput()
+        {
+            if (currentScreenState != ScreenState.FULL_FOCUS)
+                return;
+
+            if ((bool)dataPassed[0])
+                if (GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A)
+                    || GameManager.input.keyPressed(Keys.A))
+                {
+                    GameManager.screens.SwapScreen("TV", covering, "TV");
+                    GameManager.audio.StopSound("tv popup");
+                }
+            if ((bool)dataPassed[1])
+                if (GameManager.input.ButtonPressed(GameManager.player.Player2, Buttons.A)
+                    || GameManager.input.keyPressed(Keys.A))
+                {
+                    GameManager.screens.SwapScreen("TV", covering, "TV");
+                    GameManager.audio.StopSound("tv popup");
+                }
+            if ((bool)dataPassed[2])
+                if (GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A)
+                    || GameManager.input.keyPressed(Keys.A))
+                {
+                    GameManager.screens.SwapScreen("TV", covering, "TV");
+                    GameManager.audio.StopSound("tv popup");
+                }
+
+            base.HandleInput();
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            HandleInput();
+            if (currentScreenState == ScreenState.FULL_FOCUS)
+            {
+                if (GameManager.audio.IsSoundPlaying("tv popup") == false)
+                    GameManager.audio.PlaySound("tv popup");
+            }
+            base.Update(gameTime);
+        }
+        public override void Draw(SpriteBatch spriteBatch, PrimitiveBatch primBatch)
+        {
+            spriteBatch.Begin();
+            popup.Scale = new Vector2(transitionPosition);
+            popup.Draw(spriteBatch, GameManager.screens.screenCenter, Color.White);
+            spriteBatch.End();
+            base.Draw(spriteBatch, primBatch);
+        }
+    }
+}

@@ -161,6 +161,7 @@ namespace XNALibrary
 		public void AddScreen(string name, Screen screen)
 		{
 			screen.ScreenManager = this;
+			screen.CurrentScreenState = Screen.ScreenState.Hidden;
 			screen.LoadContent();
 			screens.Add(name, screen);
 		}

@@ -18,7 +18,7 @@ namespace TheBunnyGame
         public CoverScreen()
         {
             back = new Sprite("cover");
-            currentScreenState = ScreenState.INITIALIZING;
+            currentScreenState = ScreenState.Hidden;
         }
 
         public override void Initialize()

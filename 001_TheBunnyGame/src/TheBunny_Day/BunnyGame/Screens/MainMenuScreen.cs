@@ -19,7 +19,7 @@ namespace TheBunnyGame
         public MainMenuScreen()
         {
             back = new Sprite("menu");
-            currentScreenState = ScreenState.INITIALIZING;
+            currentScreenState = ScreenState.Hidden;
         }
 
         public override void Initialize()
@@ -41,7 +41,7 @@ namespace TheBunnyGame
 
         public override void HandleInput()
         {
-            if (currentScreenState != ScreenState.FULL_FOCUS)
+            if (currentScreenState != ScreenState.Active)
                 return;
 
             if (GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.B)
@@ -87,7 +87,7 @@ namespace TheBunnyGame
         {
             HandleInput();
 
-            if (currentScreenState == ScreenState.FULL_FOCUS)
+            if (currentScreenState == ScreenState.Active)
             {
                 if (GameManager.audio.IsSoundPlaying("main menu") == false)
                     GameManager.audio.PlaySound("main menu");

@@ -25,7 +25,7 @@ namespace TheBunnyGame
             onePlayer = new Sprite("gray bunny tall");
             twoPlayer = new Sprite("2 players");
             
-            currentScreenState = ScreenState.INITIALIZING;
+            currentScreenState = ScreenState.Hidden;
 
             menuEntries = new List<MenuEntry>();
             menuEntries.Add(new MenuEntry(0, "One Player"));
@@ -53,7 +53,7 @@ namespace TheBunnyGame
 
         public override void HandleInput()
         {
-            if (currentScreenState != ScreenState.FULL_FOCUS)
+            if (currentScreenState != ScreenState.Active)
                 return;
 
             if (GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.B)

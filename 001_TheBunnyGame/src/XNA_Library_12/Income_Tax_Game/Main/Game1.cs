@@ -71,6 +71,9 @@ namespace TheBunnyGame
 			GameManager.audio.XACTProject("Audio", "BunnyGame");
 
             base.Initialize();
+
+            // the company intro is the first screen shown
+            GameManager.screens.SwapScreen("CompanyIntro", "CompanyIntro");
         }
 
         

@@ -18,7 +18,7 @@ namespace TheBunnyGame
         {
 
             exitCon = new Sprite("exit confirmation");
-            currentScreenState = ScreenState.INITIALIZING;
+            currentScreenState = ScreenState.Hidden;
             IsPopup = true;
         }
 
@@ -30,7 +30,7 @@ namespace TheBunnyGame
 
         public override void HandleInput()
         {
-            if (currentScreenState != ScreenState.FULL_FOCUS)
+            if (currentScreenState != ScreenState.Active)
                 return;
 
             if (GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.B)
@@ -63,7 +63,7 @@ namespace TheBunnyGame
         public override void Update(GameTime gameTime)
         {
             HandleInput();
-            if (currentScreenState == ScreenState.FULL_FOCUS)
+            if (currentScreenState == ScreenState.Active)
             {
                 if (GameManager.audio.IsSoundPlaying("exit confirmation") == false)
                     GameManager.audio.PlaySound("exit confirmation");

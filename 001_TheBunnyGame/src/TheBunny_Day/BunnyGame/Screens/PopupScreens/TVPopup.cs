@@ -18,7 +18,7 @@ namespace TheBunnyGame
         {
 
             popup = new Sprite("tv");
-            currentScreenState = ScreenState.INITIALIZING;
+            currentScreenState = ScreenState.Hidden;
             IsPopup = true;
         }
 
@@ -30,7 +30,7 @@ namespace TheBunnyGame
 
         public override void HandleInput()
         {
-            if (currentScreenState != ScreenState.FULL_FOCUS)
+            if (currentScreenState != ScreenState.Active)
                 return;
 
             if ((bool)dataPassed[0])
@@ -61,7 +61,7 @@ namespace TheBunnyGame
         public override void Update(GameTime gameTime)
         {
             HandleInput();
-            if (currentScreenState == ScreenState.FULL_FOCUS)
+            if (currentScreenState == ScreenState.Active)
             {
                 if (GameManager.audio.IsSoundPlaying("tv popup") == false)
                     GameManager.audio.PlaySound("tv popup");

@@ -26,7 +26,7 @@ namespace TheBunnyGame
             popupBk = new Sprite("black turn");
             popupW = new Sprite("white turn");
             popupG = new Sprite("computer turn");
-            currentScreenState = ScreenState.INITIALIZING;
+            currentScreenState = ScreenState.Hidden;
             IsPopup = true;
 
         }
@@ -43,7 +43,7 @@ namespace TheBunnyGame
 
         public override void HandleInput()
         {
-            if (currentScreenState != ScreenState.FULL_FOCUS)
+            if (currentScreenState != ScreenState.Active)
                 return;
 
             if ((bool)dataPassed[0])
@@ -74,7 +74,7 @@ namespace TheBunnyGame
         public override void Update(GameTime gameTime)
         {
             HandleInput();
-            if (currentScreenState == ScreenState.FULL_FOCUS)
+            if (currentScreenState == ScreenState.Active)
             {
                 if ((bool)dataPassed[0])
                 {

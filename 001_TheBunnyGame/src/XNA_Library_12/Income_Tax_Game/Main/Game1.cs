@@ -25,6 +25,8 @@ namespace TheBunnyGame
             graphics.PreferredBackBufferWidth = 1280;
 			graphics.PreferredBackBufferHeight = 720;
 			graphics.PreferMultiSampling = true;
+			// MonoGame asks a new device for 32 samples where XNA took what the adapter has: 4 is what these adapters have
+			graphics.PreparingDeviceSettings += (sender, e) => e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = 4;
             Content.RootDirectory = "Content";
 
             //create our game manager and add it to our components

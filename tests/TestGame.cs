@@ -99,7 +99,24 @@ namespace TheBunnyGame.Tests
         }
 
         /// <summary>
-        /// Presses and releases a key over two frames, then lets a second pass
+        /// Starts a fresh board as the colour screens do, with loaded dice and player one on the given waypoint,
+        /// and waits for its first Turn popup
+        /// </summary>
+        public MainGameScreen StartBoard(bool onePlayer, int p1Waypoint, params int[] rolls)
+        {
+            GameManager.data.onePlayer = onePlayer;
+            MainGameScreen board = new MainGameScreen();
+            board.rand = new LoadedDice(rolls);
+            board.p1Path.SetWaypoint(p1Waypoint);
+            board.playerOne.Position = board.p1Path.CurrWaypoint;
+            GameManager.screens.ReplaceScreen("MainGame", "MainGame", board);
+            Show("MainGame");
+            RunUntilActive("Turn");
+            return board;
+        }
+
+        /// <summary>
+        /// Presses and releases a key over two frames, then lets the transitions that follow run
         /// </summary>
         public void Press(Keys key)
         {
@@ -109,11 +126,11 @@ namespace TheBunnyGame.Tests
             SetInput("keyboardState", new KeyboardState());
             Step();
             SetInput("prevKeyboardState", new KeyboardState());
-            Run(1);
+            Run(0.6);
         }
 
         /// <summary>
-        /// Presses and releases a pad's button over two frames, then lets a second pass
+        /// Presses and releases a pad's button over two frames, then lets the transitions that follow run
         /// </summary>
         public void Press(PlayerIndex pad, Buttons button)
         {
@@ -125,7 +142,7 @@ namespace TheBunnyGame.Tests
             pads[(int)pad] = new GamePadState();
             Step();
             prevPads[(int)pad] = new GamePadState();
-            Run(1);
+            Run(0.6);
         }
 
         private void SetInput(string field, object value)

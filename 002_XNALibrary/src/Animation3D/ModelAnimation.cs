@@ -336,11 +336,6 @@ namespace XNALibrary
             else if (currState == AnimationState.Rewinding)
             {
                 time = TimeSpan.FromSeconds(speed * (float)time.TotalSeconds);
-                if (currentKeyframe == 0)
-                {
-                    currentTime = Duration;
-                    currentKeyframe = keyframes.Count - 1;
-                }
 
                 if (loopNumber == -1 || loopNumber > 0)
                     currentTime -= time;

@@ -51,7 +51,7 @@ namespace XNALibrary
             Vector3 temp = Vector3.Transform(new Vector3(input.ThumbStickPositionX(PlayerIndex.One, false), 0.0f, input.ThumbStickPositionY(PlayerIndex.One, false)), camRotation);
 
             // Move camera on right thumpstick
-            Position -= temp / 15f;
+            Position += temp / 15f;
 
             //Move the camera if Up is pressed on the keyboard or DPad up is pressed on the gamepad
             if (input.isKeyDown(Keys.Up) || input.IsButtonDown(PlayerIndex.One, Buttons.DPadUp))

@@ -113,7 +113,7 @@ namespace XNALibrary
                 origin.X = Measure(text).X / 2;
                 origin.Y = Measure(text).Y / 2;
 
-                GameManager.spriteBatch.DrawString(font, text, position, color, this.rotation, origin, scale, effects, 0);
+                GameManager.spriteBatch.DrawString(font, text, position, color, rotation, origin, scale, effects, 0);
             }
 
             if (justification == Justification.Left)
@@ -121,7 +121,7 @@ namespace XNALibrary
                 origin.X = 0;
                 origin.Y = Measure(text).Y / 2;
 
-                GameManager.spriteBatch.DrawString(font, text, position, color, this.rotation, origin, scale, effects, 0);
+                GameManager.spriteBatch.DrawString(font, text, position, color, rotation, origin, scale, effects, 0);
             }
 
             if (justification == Justification.Right)
@@ -129,7 +129,7 @@ namespace XNALibrary
                 origin.X = Measure(text).X;
                 origin.Y = Measure(text).Y / 2;
 
-                GameManager.spriteBatch.DrawString(font, text, position, color, this.rotation, origin, scale, effects, 0);
+                GameManager.spriteBatch.DrawString(font, text, position, color, rotation, origin, scale, effects, 0);
             }
         }
 
@@ -141,7 +141,7 @@ namespace XNALibrary
                 origin.X = Measure(text).X / 2;
                 origin.Y = Measure(text).Y / 2;
 
-                GameManager.spriteBatch.DrawString(font, text, position, color, this.rotation, origin, scale, effects, 0);
+                GameManager.spriteBatch.DrawString(font, text, position, color, rotation, origin, scale, effects, 0);
             }
 
             if (justification == Justification.Left)
@@ -149,7 +149,7 @@ namespace XNALibrary
                 origin.X = 0;
                 origin.Y = Measure(text).Y / 2;
 
-                GameManager.spriteBatch.DrawString(font, text, position, color, this.rotation, origin, scale, effects, 0);
+                GameManager.spriteBatch.DrawString(font, text, position, color, rotation, origin, scale, effects, 0);
             }
 
             if (justification == Justification.Right)
@@ -157,7 +157,7 @@ namespace XNALibrary
                 origin.X = Measure(text).X;
                 origin.Y = Measure(text).Y / 2;
 
-                GameManager.spriteBatch.DrawString(font, text, position, color, this.rotation, origin, scale, effects, 0);
+                GameManager.spriteBatch.DrawString(font, text, position, color, rotation, origin, scale, effects, 0);
             }
         }
 

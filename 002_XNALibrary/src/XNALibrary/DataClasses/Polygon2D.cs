@@ -83,6 +83,7 @@ namespace XNALibrary
 			AddPoint(new Vector2(end.X, start.Y));
 			AddPoint(end);
 			AddPoint(new Vector2(start.X, end.Y));
+			center = ComputeCenter();
 		}
 
 		public Vector2 ComputeCenter()

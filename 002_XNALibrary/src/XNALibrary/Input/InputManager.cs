@@ -184,7 +184,7 @@ namespace XNALibrary
             tolerance = Math.Abs(tolerance);
             tolerance = MathHelper.Clamp(tolerance, 0.0f, 1.0f);
 
-            if (ThumbStickPositionY(playerIndex, isRightStick) >= tolerance && PrevThumbStickPositionY(playerIndex, isRightStick) < tolerance)
+            if (-ThumbStickPositionY(playerIndex, isRightStick) >= tolerance && -PrevThumbStickPositionY(playerIndex, isRightStick) < tolerance)
                 return true;
             else
                 return false;
@@ -202,7 +202,7 @@ namespace XNALibrary
             tolerance = -Math.Abs(tolerance);
             tolerance = MathHelper.Clamp(tolerance, -1.0f, 0.0f);
 
-            if (ThumbStickPositionY(playerIndex, isRightStick) <= tolerance && PrevThumbStickPositionY(playerIndex, isRightStick) > tolerance)
+            if (-ThumbStickPositionY(playerIndex, isRightStick) <= tolerance && -PrevThumbStickPositionY(playerIndex, isRightStick) > tolerance)
                 return true;
             else
                 return false;
@@ -397,7 +397,7 @@ namespace XNALibrary
             }
             else
             {
-                return -gamePads[(int)playerIndex].ThumbSticks.Left.Y + prevGamePads[(int)playerIndex].ThumbSticks.Left.Y;
+                return -prevGamePads[(int)playerIndex].ThumbSticks.Left.Y + gamePads[(int)playerIndex].ThumbSticks.Left.Y;
             }
         }
 

@@ -117,7 +117,8 @@ namespace XNALibrary
                         if (i == linked.floats.Count - 1)
                         {
                             linked.connectedType = (float)currKey.Value;
-                            return;
+                            nextKey = null;
+                            break;
                         }
                         nextKey = linked.floats[i + 1];
                     }

@@ -41,6 +41,8 @@ namespace XNALibraryExample
         protected override void Initialize()
         {
             GameManager.screens.AddScreen("Example", new ExampleScreen());
+            // the game's sound banks: the AudioManager needs an XACT project
+            GameManager.audio.XACTProject("Audio", "BunnyGame");
 
             base.Initialize();
 

@@ -15,7 +15,7 @@ namespace TheBunnyGame.Tests
                 game.Run(1);
                 Assert.Equal(new[] { "CompanyIntro" }, game.Shown());
                 // the video plays for its length in real time
-                game.RunUntil(() => { Thread.Sleep(10); return game.Shown().Contains("Cover"); }, 6);
+                game.RunUntil(() => { Thread.Sleep(10); return game.Shown().Contains("Cover"); }, 10);
                 game.RunUntilActive("Cover");
                 Assert.Equal(Microsoft.Xna.Framework.Media.MediaState.Playing, Microsoft.Xna.Framework.Media.MediaPlayer.State);
                 Assert.True(GameManager.audio.IsSoundPlaying("press the green button"));

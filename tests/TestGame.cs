@@ -26,7 +26,7 @@ namespace TheBunnyGame.Tests
         public TestGame()
         {
             // the video stand-in's reader is registered when the game's assembly loads; each Game's Dispose clears it
-            typeof(TheBunnyGame.Game).Assembly.GetType("Microsoft.Xna.Framework.Media.VideoStandInRegistration")
+            typeof(TheBunnyGame.Game).Assembly.GetType("Microsoft.Xna.Framework.Media.VideoStandInReader")
                 .GetMethod("Register", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
             RunOneFrame();
             GameManager.input.Enabled = false;

@@ -243,23 +243,17 @@ public class LibraryGameTests(LibraryGameFixture fixture) : IClassFixture<Librar
     }
 
     [Fact]
-    public void AudioPlaysSongsAndCues()
+    public void AudioPlaysCuesIn3DAndSetsTheCategoryVolume()
     {
+        // songs, stopping and asking about cues: SoundTests
         AudioManager audio = GameManager.audio;
-        audio.PlaySong("Golly Gee");
-        audio.PauseSong();
-        Assert.True(audio.IsSongActive && audio.IsSongPaused);
-        audio.ResumeSong();
-        SoundCue die = audio.PlaySound("die");
-        Assert.True(!audio.IsSongPaused && audio.IsSoundPlaying("die") && audio.IsSoundPlaying(die));
-        audio.StopSound("die");
-        Assert.False(audio.IsSoundPlaying(die));
-        fixture.Game.Step();
-        audio.PlaySound("meow", Vector3.Zero);
-        Assert.True(audio.IsSoundPlaying("meow"));
-        audio.StopAllSounds();
-        audio.StopSong();
-        Assert.False(audio.IsSoundPlaying("meow") || audio.IsSongActive);
+        audio.ListenerPosition = Vector3.Zero;
+        SoundCue meow = audio.PlaySound("meow", new Vector3(10, 0, 0));
+        audio.Apply3D(meow, new Vector3(-10, 0, 5));
+        Assert.True(audio.IsSoundPlaying(meow));
+        audio.SoundVolumeAll("Default", 0.5f);
+        audio.StopSound(meow);
+        Assert.False(audio.IsSoundPlaying(meow));
     }
 
     [Fact]

@@ -1,17 +1,12 @@
-using Microsoft.Xna.Framework;
-
 namespace XNALibrary
 {
 	/// <summary>
-	/// The title safe area of the screen, where the player's eye is sure to see what is drawn
+	/// The window of the title safe area, made by the ScreenManager once it knows the area (its safeArea)
 	/// </summary>
 	public class SafeAreaWindow
 	{
-		public Rectangle area;
-
 		public SafeAreaWindow(ScreenManager screenManager)
 		{
-			area = screenManager.safeArea;
 		}
 	}
 }

@@ -28,7 +28,11 @@ namespace TheBunnyGame.Tests
                 Assert.Equal(new object[] { true, false, false }, game.Screen("Turn").DataPassed);
                 game.Press(Keys.A);
 
-                // the die rolls, its animation plays once, and only then does the bunny hop
+                // player one's die waits for A; it rolls, its animation plays once, and only then does the bunny hop
+                game.Run(1);
+                Assert.Equal(MainGameScreen.GameState.ready, board.currState);
+                Assert.Equal(0, board.numOfRolls);
+                game.Press(Keys.A);
                 Assert.Equal(MainGameScreen.GameState.bunnyJumping, board.currState);
                 Assert.Equal(1, board.numOfRolls);
                 Assert.Equal(2, board.number.CurrFrame);
@@ -54,8 +58,7 @@ namespace TheBunnyGame.Tests
                 MainGameScreen board = game.StartBoard(true, 0, 1);
                 game.Screen("Turn").CurrentScreenState = Screen.ScreenState.Hidden;
                 game.Screen("MainGame").CurrentScreenState = Screen.ScreenState.Active;
-                game.Step();
-                game.Step();
+                game.Press(Keys.A, 0);
                 Assert.Equal(MainGameScreen.GameState.bunnyJumping, board.currState);
                 Assert.Equal(board.p1Path.Waypoints[0], board.playerOne.Position);
 
@@ -88,6 +91,7 @@ namespace TheBunnyGame.Tests
             {
                 MainGameScreen board = game.StartBoard(true, space - 1, 1);
                 game.Press(Keys.A);
+                game.Press(Keys.A);
                 game.RunUntilActive(popup, 30);
                 Assert.Equal("MainGame", game.Screen(popup).Covering);
                 game.Press(Keys.A);
@@ -105,6 +109,7 @@ namespace TheBunnyGame.Tests
             using (TestGame game = new TestGame())
             {
                 MainGameScreen board = game.StartBoard(true, 11, 1);
+                game.Press(Keys.A);
                 game.Press(Keys.A);
                 game.RunUntilActive("Rain", 30);
                 game.Press(Keys.A);
@@ -127,10 +132,12 @@ namespace TheBunnyGame.Tests
                 GameManager.data.p1Color = 1;
                 MainGameScreen board = game.StartBoard(false, 6, 1, 2);
                 game.Press(Keys.A);
+                game.Press(Keys.A);
                 game.RunUntilActive("Playground", 30);
                 game.Press(Keys.A);
                 game.RunUntilActive("Turn", 30);
                 Assert.Equal(MainGameScreen.PlayerStates.p2Turn, board.currPlayer);
+                game.Press(Keys.A);
                 game.Press(Keys.A);
 
                 // player two's move ends, player one's turn is skipped and player two goes again
@@ -153,6 +160,7 @@ namespace TheBunnyGame.Tests
             using (TestGame game = new TestGame())
             {
                 MainGameScreen board = game.StartBoard(true, 45, 1);
+                game.Press(Keys.A);
                 game.Press(Keys.A);
                 game.RunUntilActive("YouWin", 30);
                 Assert.Equal(new object[] { true, false, false }, game.Screen("YouWin").DataPassed);
@@ -180,7 +188,9 @@ namespace TheBunnyGame.Tests
                 while (board.numOfRolls < 7)
                 {
                     game.Press(Keys.A);
-                    game.RunUntil(() => game.Shown().Contains("Turn") || game.Shown().Contains("Trial"), 30);
+                    if (board.currPlayer == MainGameScreen.PlayerStates.p1Turn)
+                        game.Press(Keys.A);
+                    game.RunUntil(() => game.Screen("Turn").CurrentScreenState == Screen.ScreenState.Active || game.Shown().Contains("Trial"), 30);
                     Assert.True(board.numOfRolls == 7 || !game.Shown().Contains("Trial"));
                 }
                 game.RunUntilActive("Trial");

@@ -134,6 +134,9 @@ namespace TheBunnyGame.Tests
                 Assert.Equal(1, GameManager.data.p1Color);
                 game.RunUntilActive("ChooseColorP2");
 
+                // A on player two's pad starts nothing before anyone has joined
+                game.Press(GameManager.player.Player2, Buttons.A);
+                Assert.Equal(new[] { "ChooseColorP2" }, game.Shown());
                 game.Press(PlayerIndex.Three, Buttons.Start);
                 Assert.Equal(PlayerIndex.Three, GameManager.player.Player2);
                 game.Press(PlayerIndex.Three, Buttons.DPadRight);

@@ -51,7 +51,9 @@ namespace TheBunnyGame.Tests
             using (TestGame game = new TestGame())
             {
                 AudioManager audio = GameManager.audio;
+                MediaPlayer.IsRepeating = false;
                 audio.PlaySong("Take 3");
+                Assert.True(MediaPlayer.IsRepeating);   // the first song loops too
                 audio.PlaySong("Look Busy");
                 Assert.Equal("Look Busy", audio.CurrentSong.Name);
                 Assert.Equal(MediaState.Playing, MediaPlayer.State);
@@ -75,6 +77,8 @@ namespace TheBunnyGame.Tests
 
                 audio.StopSong();
                 Assert.False(audio.IsSongActive);
+                audio.PlaySong("Look Busy");
+                Assert.Equal(MediaState.Playing, MediaPlayer.State);
             }
         }
     }

@@ -118,7 +118,7 @@ namespace TheBunnyGame.Tests
         /// <summary>
         /// Presses and releases a key over two frames, then lets the transitions that follow run
         /// </summary>
-        public void Press(Keys key)
+        public void Press(Keys key, double settle = 0.6)
         {
             SetInput("keyboardState", new KeyboardState(key));
             Step();
@@ -126,7 +126,7 @@ namespace TheBunnyGame.Tests
             SetInput("keyboardState", new KeyboardState());
             Step();
             SetInput("prevKeyboardState", new KeyboardState());
-            Run(0.6);
+            Run(settle);
         }
 
         /// <summary>

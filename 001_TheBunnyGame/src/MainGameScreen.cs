@@ -237,7 +237,8 @@ namespace TheBunnyGame
                 // Player One rolls their dice.
                 if (currPlayer == PlayerStates.p1Turn)
                 {
-                    if (currState == GameState.ready)
+                    if (currState == GameState.ready && (GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A)
+                        || GameManager.input.keyPressed(Keys.A)))
                     {
                         currState = GameState.rollingDice;
                     }
@@ -246,7 +247,8 @@ namespace TheBunnyGame
                 // Player Two rolls their dice.
                 if (currPlayer == PlayerStates.p2Turn) // Player Vs. Player
                 {
-                    if (currState == GameState.ready)
+                    if (currState == GameState.ready && (GameManager.input.ButtonPressed(GameManager.player.Player2, Buttons.A)
+                        || GameManager.input.keyPressed(Keys.A)))
                     {
                         currState = GameState.rollingDice;
                     }
@@ -947,6 +949,8 @@ namespace TheBunnyGame
             playerTwo.Draw(spriteBatch, new Vector2(playerTwo.Position.X * (slide.X / 640), playerTwo.Position.Y), Color.White);
             if (dieModel.CurrentAnimation.LoopNumber == 0 && rolled && currState != GameState.ready)
                 number.Draw(spriteBatch, new Vector2(1085f, 170f), Color.White);
+            if (currState == GameState.ready && currPlayer != PlayerStates.aiTurn)
+                roll.Draw(spriteBatch, new Vector2(1100f, 600f), Color.White);
             spriteBatch.End();
 
             dieModel.Draw(cam.projection, cam.view);

@@ -86,8 +86,10 @@ namespace XNALibraryExample
                 data.onePlayer = true;
                 data.p1Color = (int)circle.Position.X;
                 data.p2Color = (int)circle.Position.Y;
-                GameManager.devices.SaveGame(data, ContainerName, FileName);
-                saveStatus = "Saved GameData: p1Color=" + data.p1Color + " p2Color=" + data.p2Color;
+                if (GameManager.devices.SaveGame(data, ContainerName, FileName))
+                    saveStatus = "Saved GameData: p1Color=" + data.p1Color + " p2Color=" + data.p2Color;
+                else
+                    saveStatus = "GameData was not saved";
             }
 
             if (input.keyPressed(Keys.F9))

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using XNALibrary;
@@ -63,6 +64,9 @@ public class LibraryGameTests(LibraryGameFixture fixture) : IClassFixture<Librar
         number.Stop();
         number.CurrFrame = 2;
         number.Position = P;
+        // only frame 2 is opaque: every form draws that frame alone
+        number.texture = new Texture2D(GameManager.game.GraphicsDevice, 228, 34);
+        number.texture.SetData(Enumerable.Range(0, 228 * 34).Select(i => i % 228 / 38 == 2 ? Color.White : Color.Transparent).ToArray());
         Assert.Equal(new[] { new Rectangle(381, 283, 38, 34), new Rectangle(400, 300, 38, 34), new Rectangle(81, 83, 38, 34),
             new Rectangle(10, 20, 50, 40), new Rectangle(10, 20, 50, 40), Rectangle.Empty }, new[] {
             Drawn(() => number.Draw(Batch)),
@@ -73,6 +77,11 @@ public class LibraryGameTests(LibraryGameFixture fixture) : IClassFixture<Librar
             Drawn(() => number.Draw(Batch, P, Color.White, 0f)) });          // opacity 0
         number.Scale = new Vector2(2, 2);
         Assert.Equal(new Rectangle(362, 266, 76, 68), Drawn(() => number.Draw(Batch, Color.White)));
+
+        Sprite cover = new Sprite("cover");   // not a sheet: Update keeps the whole image
+        cover.LoadContent(GameManager.content);
+        cover.Update(Elapsed(0.1));
+        Assert.Equal(new Rectangle(0, 0, 1280, 720), cover.FrameRect);
     }
 
     [Fact]
@@ -251,7 +260,11 @@ public class LibraryGameTests(LibraryGameFixture fixture) : IClassFixture<Librar
         SoundCue meow = audio.PlaySound("meow", new Vector3(10, 0, 0));
         audio.Apply3D(meow, new Vector3(-10, 0, 5));
         Assert.True(audio.IsSoundPlaying(meow));
-        audio.SoundVolumeAll("Default", 0.5f);
+        AudioEngine engine = (AudioEngine)typeof(AudioManager).GetField("engine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(audio);
+        Func<string, float> volume = name => ((float[])typeof(AudioCategory).GetField("_volume", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(engine.GetCategory(name)))[0];
+        float defaultVolume = volume("Default");
+        audio.SoundVolumeAll("Music", 0.25f);
+        Assert.Equal((0.25f, defaultVolume), (volume("Music"), volume("Default")));
         audio.StopSound(meow);
         Assert.False(audio.IsSoundPlaying(meow));
     }
@@ -264,8 +277,9 @@ public class LibraryGameTests(LibraryGameFixture fixture) : IClassFixture<Librar
         DeviceManager saver = new DeviceManager(fixture.Game), loader = new DeviceManager(fixture.Game);
         saver.ShowStorageDevice();
         loader.ShowStorageDevice(One);
-        saver.SaveGame(new GameData { onePlayer = true, p1Color = 2, p2Color = 3, p1Turn = false, aiTurn = true }, "Bunny", "save.xml");
-        bool saved = File.Exists(root + "/Bunny/save.xml");
+        bool saved = saver.SaveGame(new GameData { onePlayer = true, p1Color = 2, p2Color = 3, p1Turn = false, aiTurn = true }, "Bunny", "save.xml")
+            && File.Exists(root + "/Bunny/save.xml");
+        Assert.False(new DeviceManager(fixture.Game).SaveGame(new GameData(), "Bunny", "save.xml"));   // no device chosen
         GameData loaded = loader.LoadGame("Bunny", "save.xml"), none = loader.LoadGame("Other", "save.xml");
         Environment.SetEnvironmentVariable("XNA_STORAGE_ROOT", old);
         Directory.Delete(root, true);

@@ -179,6 +179,7 @@ public class LibraryLogicTests
         PlayerData player = new PlayerData { Player2 = PlayerIndex.Two, Difficulty = 2 };
         Assert.Equal(new object[] { PlayerIndex.One, PlayerIndex.Two, 2 }, new object[] { player.Index, player.Player2, player.Difficulty });
         Assert.DoesNotContain(Enum.GetValues<PlayerIndex>(), index => player.IsAbleToPurchaseContent(index));
+        Assert.Null(player.Gamertag);   // nobody signed in
     }
 
     [Fact]

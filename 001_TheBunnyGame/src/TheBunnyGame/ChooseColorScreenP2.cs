@@ -116,7 +116,7 @@ namespace TheBunnyGame
                 }
             }
 
-            if (GameManager.input.ButtonPressed(GameManager.player.Player2, Buttons.A))
+            if (joined && GameManager.input.ButtonPressed(GameManager.player.Player2, Buttons.A))
             {
                 GameManager.audio.StopSound("p2 color");
                 GameManager.screens.ReplaceScreen("MainGame", "MainGame", new MainGameScreen());

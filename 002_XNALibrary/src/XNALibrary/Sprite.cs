@@ -242,10 +242,13 @@ namespace XNALibrary
                 }
             }
 
-            frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
-            frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
-            frameRect.Width = frameWidth;
-            frameRect.Height = frameHeight;
+            if (frameNum > 0)
+            {
+                frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
+                frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
+                frameRect.Width = frameWidth;
+                frameRect.Height = frameHeight;
+            }
             spriteRect = new Rectangle((int)(position.X - (origin.X * scale.X)), (int)(position.Y - (origin.Y * scale.Y)), (int)(frameRect.Width * scale.X), (int)(frameRect.Height * scale.Y));
         }
 
@@ -285,10 +288,13 @@ namespace XNALibrary
                 }
             }
 
-            frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
-            frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
-            frameRect.Width = frameWidth;
-            frameRect.Height = frameHeight;
+            if (frameNum > 0)
+            {
+                frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
+                frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
+                frameRect.Width = frameWidth;
+                frameRect.Height = frameHeight;
+            }
             spriteRect = new Rectangle((int)(position.X - (origin.X * scale.X)), (int)(position.Y - (origin.Y * scale.Y)), (int)(frameRect.Width * scale.X), (int)(frameRect.Height * scale.Y));
         }
 
@@ -372,7 +378,7 @@ namespace XNALibrary
                 frameRect.Height = frameHeight;
             }
             spriteRect = new Rectangle((int)(position.X - (origin.X * scale.X)), (int)(position.Y - (origin.Y * scale.Y)), (int)(frameRect.Width * scale.X), (int)(frameRect.Height * scale.Y));
-            spriteBatch.Draw(texture, new Rectangle(xPos, yPos, width, height), color * opacity);
+            spriteBatch.Draw(texture, new Rectangle(xPos, yPos, width, height), frameRect, color * opacity);
         }
 
         public void Draw(SpriteBatch spriteBatch, Rectangle rect, Color color)
@@ -385,7 +391,7 @@ namespace XNALibrary
                 frameRect.Height = frameHeight;
             }
             spriteRect = new Rectangle((int)(position.X - (origin.X * scale.X)), (int)(position.Y - (origin.Y * scale.Y)), (int)(frameRect.Width * scale.X), (int)(frameRect.Height * scale.Y));
-            spriteBatch.Draw(texture, rect, color * opacity);
+            spriteBatch.Draw(texture, rect, frameRect, color * opacity);
         }
 
         /// <summary>

@@ -219,12 +219,7 @@ namespace XNALibrary
         /// <param name="loop">Whether or not to loop the song continuously</param>
         public void PlaySong(string songName, bool loop)
         {
-            if (currentSong == null)
-            {
-                currentSong = songs[songName];
-                MediaPlayer.Play(currentSong);
-            }
-            if (currentSong.Name == songName)
+            if (IsSongActive && currentSong.Name == songName)
                 return;
             // make sure we aren't currently playing a song
             if (currentSong != null)
@@ -458,7 +453,7 @@ namespace XNALibrary
 
         public void SoundVolumeAll(string catName, float volume)
         {
-            engine.GetCategory("Default").SetVolume(volume);
+            engine.GetCategory(catName).SetVolume(volume);
         }
 
         public bool IsSoundPlaying(SoundCue cue)

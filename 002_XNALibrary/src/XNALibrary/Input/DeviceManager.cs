@@ -97,7 +97,8 @@ namespace XNALibrary
         /// Saves down the game data using XML serialization.
         /// </summary>
         /// <param name="saveData">The game data to be saved.</param>
-        public void SaveGame(GameData saveData, String containerName, String fileName)
+        /// <returns>True if the game data was saved, false if it could not be.</returns>
+        public bool SaveGame(GameData saveData, String containerName, String fileName)
         {
             StorageContainer container = null;
             Stream stream = null;
@@ -130,6 +131,7 @@ namespace XNALibrary
 
                 // No operation is pending
                 operationPending = false;
+                return true;
             }
             catch
             {
@@ -145,6 +147,7 @@ namespace XNALibrary
                 }
                 catch { }
             }
+            return false;
         }
 
         /// <summary>

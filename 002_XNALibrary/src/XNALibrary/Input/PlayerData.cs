@@ -47,7 +47,7 @@ namespace XNALibrary
         /// </summary>
         public string Gamertag
         {
-            get { return SignedInGamer.SignedInGamers[index].Gamertag; }
+            get { return SignedInGamer.SignedInGamers[index]?.Gamertag; }
         }
 
         public PlayerData()

@@ -754,7 +754,7 @@ namespace TheBunnyGame
         /// </summary>
         public void BunnyJumpBack(GameTime gameTime)
         {
-            Vector2 temp;
+            Vector2 nextWaypoint;
             if (jumpBack >= 0)
             {
                 if (currPlayer == PlayerStates.p1Turn)
@@ -787,9 +787,9 @@ namespace TheBunnyGame
                             }
                             currState = GameState.ready;
                             p1Path.NextWaypoint();
-                            temp = p1Path.CurrWaypoint;
+                            nextWaypoint = p1Path.CurrWaypoint;
                             p1Path.PrevWaypoint();
-                            playerOne.Rotation = Movement.FaceTarget(playerOne.Position, temp) - MathHelper.ToRadians(180);
+                            playerOne.Rotation = Movement.FaceTarget(playerOne.Position, nextWaypoint) - MathHelper.ToRadians(180);
                         }
                         jumpBack--;
                     }
@@ -824,9 +824,9 @@ namespace TheBunnyGame
                             GameManager.data.aiTurn = false;
                             currState = GameState.ready;
                             p2Path.NextWaypoint();
-                            temp = p2Path.CurrWaypoint;
+                            nextWaypoint = p2Path.CurrWaypoint;
                             p2Path.PrevWaypoint();
-                            playerTwo.Rotation = Movement.FaceTarget(playerTwo.Position, temp) - MathHelper.ToRadians(180);
+                            playerTwo.Rotation = Movement.FaceTarget(playerTwo.Position, nextWaypoint) - MathHelper.ToRadians(180);
                             if (!p1LoseTurn)
                                 GameManager.screens.SwapScreen("MainGame", "Turn", GameManager.data.p1Turn, GameManager.data.p2Turn, GameManager.data.aiTurn);
                         }
@@ -863,9 +863,9 @@ namespace TheBunnyGame
                             GameManager.data.aiTurn = false;
                             currState = GameState.ready;
                             p2Path.NextWaypoint();
-                            temp = p2Path.CurrWaypoint;
+                            nextWaypoint = p2Path.CurrWaypoint;
                             p2Path.PrevWaypoint();
-                            playerTwo.Rotation = Movement.FaceTarget(playerTwo.Position, temp) - MathHelper.ToRadians(180);
+                            playerTwo.Rotation = Movement.FaceTarget(playerTwo.Position, nextWaypoint) - MathHelper.ToRadians(180);
                             if (!p1LoseTurn)
                                 GameManager.screens.SwapScreen("MainGame", "Turn", GameManager.data.p1Turn, GameManager.data.p2Turn, GameManager.data.aiTurn);
                         }

@@ -37,7 +37,7 @@ namespace TheBunnyGame
 			if (currentScreenState != ScreenState.Active)
 				return;
 
-			if ((bool)((List<object>)dataPassed)[0])
+			if ((bool)dataPassed[0])
 			{
 				if (GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A) || GameManager.input.keyPressed(Keys.A))
 				{
@@ -45,7 +45,7 @@ namespace TheBunnyGame
 					GameManager.screens.SwapScreen("Kitten", covering, "Kitten");
 				}
 			}
-			if ((bool)((List<object>)dataPassed)[1])
+			if ((bool)dataPassed[1])
 			{
 				if (GameManager.input.ButtonPressed(GameManager.player.Player2, Buttons.A) || GameManager.input.keyPressed(Keys.A))
 				{
@@ -53,7 +53,7 @@ namespace TheBunnyGame
 					GameManager.screens.SwapScreen("Kitten", covering, "Kitten");
 				}
 			}
-			if ((bool)((List<object>)dataPassed)[2])
+			if ((bool)dataPassed[2])
 			{
 				if (GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A) || GameManager.input.keyPressed(Keys.A))
 				{

@@ -39,7 +39,7 @@ namespace TheBunnyGame
                 return;
 
             // Player one
-            if ((bool)((List<object>)dataPassed)[0])
+            if ((bool)dataPassed[0])
             {
                 if (GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A) || GameManager.input.keyPressed(Keys.A))
                 {
@@ -49,7 +49,7 @@ namespace TheBunnyGame
             }
 
             // Player two
-            if ((bool)((List<object>)dataPassed)[1])
+            if ((bool)dataPassed[1])
             {
                 if (GameManager.input.ButtonPressed(GameManager.player.Player2, Buttons.A) || GameManager.input.keyPressed(Keys.A))
                 {
@@ -59,7 +59,7 @@ namespace TheBunnyGame
             }
 
             // CPU
-            if ((bool)((List<object>)dataPassed)[2])
+            if ((bool)dataPassed[2])
             {
                 if (GameManager.input.ButtonPressed(GameManager.player.Index, Buttons.A) || GameManager.input.keyPressed(Keys.A))
                 {

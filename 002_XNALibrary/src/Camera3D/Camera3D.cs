@@ -37,7 +37,7 @@ namespace XNALibrary
                 Quaternion camRotation =
                     Quaternion.CreateFromAxisAngle(Vector3.Up, rotationY) *
                     Quaternion.CreateFromAxisAngle(Vector3.Right, rotationX) *
-                    Quaternion.CreateFromAxisAngle(new Vector3(0.0f, 0.0f, 1), rotationZ);
+                    Quaternion.CreateFromAxisAngle(Vector3.Backward, rotationZ);
                 return Matrix.CreateLookAt(Position, Position + Vector3.Transform(forward, camRotation),
                     Vector3.Transform(Vector3.Up, camRotation));
             }

@@ -47,11 +47,10 @@ namespace XNALibrary
             Quaternion camRotation =
                     Quaternion.CreateFromAxisAngle(Vector3.Up, rotationY) *
                     Quaternion.CreateFromAxisAngle(Vector3.Right, rotationX) *
-                    Quaternion.CreateFromAxisAngle(new Vector3(0.0f, 0.0f, 1), rotationZ);
-            Vector3 temp = Vector3.Transform(new Vector3(input.ThumbStickPositionX(PlayerIndex.One, false), 0.0f, input.ThumbStickPositionY(PlayerIndex.One, false)), camRotation);
+                    Quaternion.CreateFromAxisAngle(Vector3.Backward, rotationZ);
 
             // Move camera on right thumpstick
-            Position += temp / 15f;
+            Position += Vector3.Transform(new Vector3(input.ThumbStickPositionX(PlayerIndex.One, false), 0.0f, input.ThumbStickPositionY(PlayerIndex.One, false)), camRotation) / 15f;
 
             //Move the camera if Up is pressed on the keyboard or DPad up is pressed on the gamepad
             if (input.isKeyDown(Keys.Up) || input.IsButtonDown(PlayerIndex.One, Buttons.DPadUp))

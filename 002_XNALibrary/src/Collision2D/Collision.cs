@@ -89,7 +89,7 @@ namespace XNALibrary
                 {
                     for (int x = 0; x < spriteA.FrameRect.Width; x++)
                     {
-                        Vector2 transformedPoint = Vector2.Transform(new Vector2((float)x, (float)y), transformAtoB);
+                        Vector2 transformedPoint = Vector2.Transform(new Vector2(x, y), transformAtoB);
                         int intTransformedPointX = (int)Math.Round(transformedPoint.X);
                         int intTransformedPointY = (int)Math.Round(transformedPoint.Y);
                         if (0 <= intTransformedPointX && intTransformedPointX < spriteB.FrameRect.Width
@@ -273,10 +273,7 @@ namespace XNALibrary
                 {
                     Vector2 theVelocity = velocity;
                     theVelocity.Normalize();
-                    Vector2 NewPos = movement * (i - 1);
-                    Vector2 Final = NewPos - theVelocity * collisionPadding;
-
-                    return Final;
+                    return movement * (i - 1) - theVelocity * collisionPadding;
                 }
             }
             return Vector2.Zero;
@@ -324,10 +321,7 @@ namespace XNALibrary
                 {
                     Vector2 theVelocity = velocity;
                     theVelocity.Normalize();
-                    Vector2 NewPos = movement * (i - 1);
-                    Vector2 Final = NewPos - theVelocity * collisionPadding;
-
-                    return Final;
+                    return movement * (i - 1) - theVelocity * collisionPadding;
                 }
             }
             return Vector2.Zero;

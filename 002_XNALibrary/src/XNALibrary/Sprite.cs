@@ -56,8 +56,6 @@ namespace XNALibrary
             scale = Vector2.One;
             rotation = 0f;
             spriteState = state.Stopped;
-
-            spriteState = state.Stopped;
         }
 
         public Sprite(string assetName)
@@ -71,8 +69,6 @@ namespace XNALibrary
             origin = Vector2.Zero;
             scale = Vector2.One;
             rotation = 0f;
-            spriteState = state.Stopped;
-
             spriteState = state.Stopped;
         }
 
@@ -167,8 +163,8 @@ namespace XNALibrary
                 origin = new Vector2(frameWidth / 2, frameHeight / 2);
                 width = frameWidth;
                 height = frameHeight;
-                frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
-                frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
+                frameRect.X = (int)(currentFrame % columns) * frameWidth;
+                frameRect.Y = (int)(currentFrame / columns) * frameHeight;
                 frameRect.Width = frameWidth;
                 frameRect.Height = frameHeight;
             }
@@ -199,8 +195,8 @@ namespace XNALibrary
                 origin = new Vector2(frameWidth / 2, frameHeight / 2);
                 width = frameWidth;
                 height = frameHeight;
-                frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
-                frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
+                frameRect.X = (int)(currentFrame % columns) * frameWidth;
+                frameRect.Y = (int)(currentFrame / columns) * frameHeight;
                 frameRect.Width = frameWidth;
                 frameRect.Height = frameHeight;
             }
@@ -244,8 +240,8 @@ namespace XNALibrary
 
             if (frameNum > 0)
             {
-                frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
-                frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
+                frameRect.X = (int)(currentFrame % columns) * frameWidth;
+                frameRect.Y = (int)(currentFrame / columns) * frameHeight;
                 frameRect.Width = frameWidth;
                 frameRect.Height = frameHeight;
             }
@@ -290,8 +286,8 @@ namespace XNALibrary
 
             if (frameNum > 0)
             {
-                frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
-                frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
+                frameRect.X = (int)(currentFrame % columns) * frameWidth;
+                frameRect.Y = (int)(currentFrame / columns) * frameHeight;
                 frameRect.Width = frameWidth;
                 frameRect.Height = frameHeight;
             }
@@ -307,8 +303,8 @@ namespace XNALibrary
         {
             if (frameNum > 0)
             {
-                frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
-                frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
+                frameRect.X = (int)(currentFrame % columns) * frameWidth;
+                frameRect.Y = (int)(currentFrame / columns) * frameHeight;
                 frameRect.Width = frameWidth;
                 frameRect.Height = frameHeight;
             }
@@ -320,8 +316,8 @@ namespace XNALibrary
         {
             if (frameNum > 0)
             {
-                frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
-                frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
+                frameRect.X = (int)(currentFrame % columns) * frameWidth;
+                frameRect.Y = (int)(currentFrame / columns) * frameHeight;
                 frameRect.Width = frameWidth;
                 frameRect.Height = frameHeight;
             }
@@ -333,8 +329,8 @@ namespace XNALibrary
         {
             if (frameNum > 0)
             {
-                frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
-                frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
+                frameRect.X = (int)(currentFrame % columns) * frameWidth;
+                frameRect.Y = (int)(currentFrame / columns) * frameHeight;
                 frameRect.Width = frameWidth;
                 frameRect.Height = frameHeight;
             }
@@ -346,8 +342,8 @@ namespace XNALibrary
         {
             if (frameNum > 0)
             {
-                frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
-                frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
+                frameRect.X = (int)(currentFrame % columns) * frameWidth;
+                frameRect.Y = (int)(currentFrame / columns) * frameHeight;
                 frameRect.Width = frameWidth;
                 frameRect.Height = frameHeight;
             }
@@ -359,8 +355,8 @@ namespace XNALibrary
         {
             if (frameNum > 0)
             {
-                frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
-                frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
+                frameRect.X = (int)(currentFrame % columns) * frameWidth;
+                frameRect.Y = (int)(currentFrame / columns) * frameHeight;
                 frameRect.Width = frameWidth;
                 frameRect.Height = frameHeight;
             }
@@ -372,8 +368,8 @@ namespace XNALibrary
         {
             if (frameNum > 0)
             {
-                frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
-                frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
+                frameRect.X = (int)(currentFrame % columns) * frameWidth;
+                frameRect.Y = (int)(currentFrame / columns) * frameHeight;
                 frameRect.Width = frameWidth;
                 frameRect.Height = frameHeight;
             }
@@ -385,8 +381,8 @@ namespace XNALibrary
         {
             if (frameNum > 0)
             {
-                frameRect.X = (int)((float)(currentFrame % columns)) * frameWidth;
-                frameRect.Y = (int)((float)(currentFrame / columns)) * frameHeight;
+                frameRect.X = (int)(currentFrame % columns) * frameWidth;
+                frameRect.Y = (int)(currentFrame / columns) * frameHeight;
                 frameRect.Width = frameWidth;
                 frameRect.Height = frameHeight;
             }
@@ -513,14 +509,12 @@ namespace XNALibrary
 
         public void AddAnimation(string animationKey, int frameStart, int frameStop, bool loopBack, Color animationTint)
         {
-            Animation animation = new Animation(animationKey, frameStart, frameStop, loopBack, animationTint);
-            animations.Add(animationKey, animation);
+            animations.Add(animationKey, new Animation(animationKey, frameStart, frameStop, loopBack, animationTint));
         }
 
         public void AddAnimation(Animation anim)
         {
-            Animation animation = new Animation(anim.AnimationKey, anim.AnimationStart, anim.AnimationStop, anim.AnimationLoopBack, anim.AnimationTint);
-            animations.Add(anim.AnimationKey, animation);
+            animations.Add(anim.AnimationKey, new Animation(anim.AnimationKey, anim.AnimationStart, anim.AnimationStop, anim.AnimationLoopBack, anim.AnimationTint));
         }
 
         #endregion

@@ -83,9 +83,7 @@ namespace XNALibrary
 
         public Vector2 AdjustForCenter(string phrase, SpriteFont font)
         {
-            Vector2 temp = font.MeasureString(phrase) / 2.0f;
-
-            return temp;
+            return font.MeasureString(phrase) / 2.0f;
         }
         /// <summary>
         /// This will update each element of text until it is fixed to its maximum length.

@@ -12,8 +12,7 @@ namespace XNALibrary
 			float xDif = objectPos.X - targetPos.X;
 			float yDif = objectPos.Y - targetPos.Y;
 			
-			var direction = (float)Math.Atan2(yDif, xDif);
-			return direction;
+			return (float)Math.Atan2(yDif, xDif);
 		}
 
 		public static Vector2 DirToVector(float dir)

@@ -37,7 +37,7 @@ namespace XNALibrary
         {
             this.time = time;
             intValue = value;
-            type = keyTypes.intKey; ;
+            type = keyTypes.intKey;
         }
 
         public Keyframe(TimeSpan time, float value)

@@ -41,8 +41,7 @@ namespace XNALibrary
 
         public void ConnectSprite(string valueKey, Sprite value)
         {
-            ConnectedSprite linkSprite = new ConnectedSprite(value);
-            linkedSprites.Add(valueKey, linkSprite);
+            linkedSprites.Add(valueKey, new ConnectedSprite(value));
         }
 
         public void AddOpacityKey(TimeSpan time, float opacity)

@@ -30,9 +30,7 @@ namespace XNALibrary
         /// <param name="value"></param>
         public StoryBoard(Object value)
         {
-            ConnectedValue def = new ConnectedValue(value);
-
-            linkedValues.Add("Default", def);
+            linkedValues.Add("Default", new ConnectedValue(value));
         }
 
         /// <summary>
@@ -44,9 +42,7 @@ namespace XNALibrary
         /// <param name="value"></param>
         public void ConnectValue(String valueKey, float value)
         {
-            ConnectedValue temp = new ConnectedValue(value);
-
-            linkedValues.Add(valueKey, temp);
+            linkedValues.Add(valueKey, new ConnectedValue(value));
         }
 
         /// <summary>
@@ -128,7 +124,7 @@ namespace XNALibrary
                 {
                     float interpTime = (float)((positionInTime.TotalSeconds - currKey.time.TotalSeconds) / (nextKey.time.TotalSeconds - currKey.time.TotalSeconds));
 
-                    linked.connectedType = (float)MathHelper.Lerp((float)currKey.Value, (float)nextKey.Value, interpTime);
+                    linked.connectedType = MathHelper.Lerp((float)currKey.Value, (float)nextKey.Value, interpTime);
                 }
             }
         }

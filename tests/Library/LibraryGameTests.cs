@@ -18,7 +18,7 @@ public class LibraryGameFixture : IDisposable
     public void Dispose() => Game.Dispose();
 }
 
-// The library's parts that need the GraphicsDevice, content, input or audio (jobs L2, L3, L5, L7 - L11)
+// The library's parts that need the GraphicsDevice, content, input or audio
 public class LibraryGameTests(LibraryGameFixture fixture) : IClassFixture<LibraryGameFixture>
 {
     private const int W = 800, H = 600;

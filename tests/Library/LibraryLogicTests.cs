@@ -7,7 +7,7 @@ using Xunit;
 
 namespace TheBunnyGame.Tests.Library;
 
-// The library's parts that need no GraphicsDevice (jobs L4 - L6, L8, L12, L13)
+// The library's parts that need no GraphicsDevice
 public class LibraryLogicTests
 {
     private static TimeSpan S(double seconds) => TimeSpan.FromSeconds(seconds);

@@ -74,7 +74,7 @@ namespace XNALibrary
             {
                 // generate a Lerp value between 0 and 1 based on the complete time
                 // of the effect versus the current time elapsed in the effect
-                float lerpValue = (float)time.Ticks / (float)duration.Ticks;
+                float lerpValue = (float)time.Ticks / duration.Ticks;
 
                 return MathHelper.Lerp(SourceVolume, TargetVolume, lerpValue);
             }

@@ -71,9 +71,7 @@ namespace TheBunnyGame
 
 			if (currentScreenState == ScreenState.Active)
 			{
-				bool isPlaying = GameManager.audio.IsSoundPlaying("granny popup");
-
-				if (!isPlaying)
+				if (!GameManager.audio.IsSoundPlaying("granny popup"))
 					GameManager.audio.PlaySound("granny popup");	//check if plyaing...
 			}
 

@@ -71,9 +71,7 @@ namespace TheBunnyGame
 
 			if (currentScreenState == ScreenState.Active)
 			{
-				bool isPlaying = GameManager.audio.IsSoundPlaying("kitten popup");
-
-				if (!isPlaying)
+				if (!GameManager.audio.IsSoundPlaying("kitten popup"))
 					GameManager.audio.PlaySound("kitten popup");	//check if plyaing...
 			}
 

@@ -71,9 +71,7 @@ namespace TheBunnyGame
 
 			if (currentScreenState == ScreenState.Active)
 			{
-				bool isPlaying = GameManager.audio.IsSoundPlaying("mud popup");
-
-				if (!isPlaying)
+				if (!GameManager.audio.IsSoundPlaying("mud popup"))
 					GameManager.audio.PlaySound("mud popup");
 			}
 

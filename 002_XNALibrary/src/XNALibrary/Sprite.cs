@@ -490,7 +490,7 @@ namespace XNALibrary
         public Color DefaultColor { get { return defaultColor; } set { defaultColor = value; } }
         public float Opacity { get { return opacity; } set { opacity = value; } }
         public float Depth { get { return depth; } set { depth = value; } }
-        public float Rotation { get { return rotation % ((float)Math.PI * 2); } set { rotation = value; } }
+        public float Rotation { get { return rotation % MathHelper.TwoPi; } set { rotation = value; } }
         public Dictionary<string, Animation> Animaitons { get { return animations; } }
         public int Rows { get { return rows; } set { rows = value; } }
         public int Columns { get { return columns; } set { columns = value; } }

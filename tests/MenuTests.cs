@@ -128,6 +128,7 @@ namespace TheBunnyGame.Tests
             using (TestGame game = new TestGame())
             {
                 GameManager.data.onePlayer = false;
+                GameManager.player.Index = PlayerIndex.Two;     // player one's pad, as the cover sets it
                 game.Show("ChooseColorP1");
                 game.Press(Keys.Right);
                 game.Press(Keys.A);
@@ -137,6 +138,8 @@ namespace TheBunnyGame.Tests
                 // A on player two's pad starts nothing before anyone has joined
                 game.Press(GameManager.player.Player2, Buttons.A);
                 Assert.Equal(new[] { "ChooseColorP2" }, game.Shown());
+                game.Press(Keys.A);                             // the keyboard joins as pad one, player one keeps his pad
+                Assert.Equal((PlayerIndex.Two, PlayerIndex.One), (GameManager.player.Index, GameManager.player.Player2));
                 game.Press(PlayerIndex.Three, Buttons.Start);
                 Assert.Equal(PlayerIndex.Three, GameManager.player.Player2);
                 game.Press(PlayerIndex.Three, Buttons.DPadRight);
@@ -147,7 +150,7 @@ namespace TheBunnyGame.Tests
                 Assert.Equal("black", game.MainGame.playerTwo.AssetName);
 
                 game.Show("ChooseColorP2");
-                game.Press(PlayerIndex.One, Buttons.B);
+                game.Press(PlayerIndex.Two, Buttons.B);
                 Assert.Equal(Screen.ScreenState.Active, game.Screen("ChooseColorP1").CurrentScreenState);
             }
         }

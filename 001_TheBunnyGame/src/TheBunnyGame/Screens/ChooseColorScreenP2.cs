@@ -101,7 +101,7 @@ namespace TheBunnyGame
 
                 if (GameManager.input.keyPressed(Keys.A))
                 {
-                    GameManager.player.Index = PlayerIndex.One;
+                    GameManager.player.Player2 = PlayerIndex.One;
                     joined = true;
 
                     if (GameManager.data.p1Color != 0)

@@ -37,6 +37,8 @@ namespace TheBunnyGame.Tests
                 game.RunUntilActive("ExitGame");
                 game.Press(Keys.B);
                 Assert.Equal(new[] { "HowToPlay" }, game.Shown());
+                GameManager.screens.SwapScreen("HowToPlay", "MainMenu");
+                Assert.Equal(new[] { "HowToPlay", "MainMenu" }, game.Shown());   // the screen swapped to is drawn last, on top
 
                 Screen credits = new CreditsScreen();
                 GameManager.screens.ReplaceScreen("Credits", "Credits", credits);

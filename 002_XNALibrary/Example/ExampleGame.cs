@@ -41,8 +41,6 @@ namespace XNALibraryExample
         protected override void Initialize()
         {
             GameManager.screens.AddScreen("Example", new ExampleScreen());
-            // the game's sound banks: the AudioManager needs an XACT project
-            GameManager.audio.XACTProject("Audio", "BunnyGame");
 
             base.Initialize();
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -6,6 +7,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using XNALibrary;
 using Xunit;
 
@@ -62,6 +64,10 @@ public class LibraryGameTests(LibraryGameFixture fixture) : IClassFixture<Librar
         for (int i = 0; i < 30; i++, number.Update(Elapsed(0.05)))
             Assert.InRange(number.CurrFrame, 2f, 4f);          // loops back within its frames
         number.Stop();
+        number.PlayAnimation("blink", 1);                      // plays again after Stop
+        number.Update(Elapsed(0.1));
+        Assert.Equal(3f, number.CurrFrame, 3);
+        number.Stop();
         number.CurrFrame = 2;
         number.Position = P;
         // only frame 2 is opaque: every form draws that frame alone
@@ -82,6 +88,8 @@ public class LibraryGameTests(LibraryGameFixture fixture) : IClassFixture<Librar
         cover.LoadContent(GameManager.content);
         cover.Update(Elapsed(0.1));
         Assert.Equal(new Rectangle(0, 0, 1280, 720), cover.FrameRect);
+        cover.PlayAnimation("none");
+        Assert.Equal(Color.White, cover.Color);               // its own colour back
     }
 
     [Fact]
@@ -90,6 +98,8 @@ public class LibraryGameTests(LibraryGameFixture fixture) : IClassFixture<Librar
         Sprite a = HalfOpaque("pink", 0), b = HalfOpaque("blue", 40);
         a.Position = b.Position = new Vector2(100, 100);
         Assert.False(Collision.PerPixelCollision(a, b));       // the frames overlap, their opaque halves do not
+        b.Effect = SpriteEffects.FlipHorizontally | SpriteEffects.FlipVertically;
+        Assert.True(Collision.PerPixelCollision(a, b));
         b.Effect = SpriteEffects.FlipHorizontally;
         Assert.True(Collision.PerPixelCollision(a, b));
         b.Effect = SpriteEffects.None;
@@ -138,6 +148,10 @@ public class LibraryGameTests(LibraryGameFixture fixture) : IClassFixture<Librar
         Assert.InRange(line(0.5, 100).Width - centre.Width, -1, 1);
         Assert.Equal(Rectangle.Empty, line(0, 200));           // the delay
         Assert.InRange(line(1.5, 200).Right, 396, 401);
+        typed = new TypedOutTextEffect();
+        typed.AddText("", half, new Vector2(400, 100), TypedOutTextEffect.Justification.center);
+        typed.AddText(s, half, new Vector2(400, 100), TypedOutTextEffect.Justification.center);
+        Assert.InRange(line(1.5, 100).Width - centre.Width, -1, 1);   // an empty text is passed over
     }
 
     [Fact]
@@ -151,6 +165,7 @@ public class LibraryGameTests(LibraryGameFixture fixture) : IClassFixture<Librar
         Rectangle drawn = Drawn(() => rect.Draw(GameManager.primitiveBatch, new Vector2(10, 0), Color.White), sprites: false);
         Assert.True(Math.Abs(drawn.Left - 210) + Math.Abs(drawn.Top - 85) + Math.Abs(drawn.Width - 21) + Math.Abs(drawn.Height - 41) <= 3, drawn.ToString());
         Assert.All(new Polygon2D(5f, 8f).Points, p => Assert.Equal(5f, p.Length(), 3));   // a circle
+        Assert.Equal(8, new Polygon2D(5f, 8f).Points.Count);
     }
 
     [Fact]
@@ -228,6 +243,7 @@ public class LibraryGameTests(LibraryGameFixture fixture) : IClassFixture<Librar
         SetInput(new KeyboardState(), Pad(new Vector2(-0.6f, -0.6f), -Vector2.UnitY), default, Pad(new Vector2(-0.6f, 0), Vector2.Zero));
         Assert.True(Input.ThumbStickDown(One, true, 0.5f) && !Input.ThumbStickUp(One, false, 0.5f) && !Input.ThumbStickLeft(One, false, 0.5f));
         Assert.Equal(Input.ThumbStickSpeed(One, true).Y * 0.6f, Input.ThumbStickSpeedY(One, false));     // the same way for either stick
+        Assert.Equal(Input.ThumbStickPositionY(One, false) - Input.PrevThumbStickPositionY(One, false), Input.ThumbStickSpeedY(One, false));
         SetInput(new KeyboardState(), new GamePadState());
     }
 
@@ -249,6 +265,11 @@ public class LibraryGameTests(LibraryGameFixture fixture) : IClassFixture<Librar
             Assert.Equal("x.", hold(1, 2));                     // at once after letting go
         }
         SetInput(new KeyboardState(), new GamePadState());
+        Input.ThumbStickTimedRight(One, false);
+        SetInput(new KeyboardState(), Pad(Vector2.UnitX, Vector2.Zero));
+        Assert.Equal("x" + new string('.', 15) + "x", string.Concat(Enumerable.Range(0, 17).Select(i =>   // each player's stick keeps its own time
+            Input.ThumbStickTimedRight(PlayerIndex.Two, false) | Input.ThumbStickTimedRight(One, true) | Input.ThumbStickTimedRight(One, false) ? "x" : ".")));
+        SetInput(new KeyboardState(), new GamePadState());
     }
 
     [Fact]
@@ -267,6 +288,11 @@ public class LibraryGameTests(LibraryGameFixture fixture) : IClassFixture<Librar
         Assert.Equal((0.25f, defaultVolume), (volume("Music"), volume("Default")));
         audio.StopSound(meow);
         Assert.False(audio.IsSoundPlaying(meow));
+        AudioManager songs = new AudioManager(fixture.Game);    // no XACT project loaded
+        songs.LoadSong("Take 3");
+        Song song = ((Dictionary<string, Song>)typeof(AudioManager).GetField("songs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(songs))["Take 3"];
+        songs.Dispose();
+        Assert.True(song.IsDisposed);
     }
 
     [Fact]

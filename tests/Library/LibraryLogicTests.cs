@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using XNALibrary;
@@ -35,6 +36,8 @@ public class LibraryLogicTests
         Assert.Equal(new object[] { 0.5f, 2f, new Vector2(50, 25), new Vector2(2, 2) },
             new object[] { sprite.Opacity, sprite.CurrFrame, sprite.Position, sprite.Scale });
         Assert.InRange(sprite.Color.R, 126, 129);
+        board.InterpolatePosition(0.25f);
+        Assert.Equal(new Vector2(25, 12.5f), sprite.Position);
     }
 
     [Fact]
@@ -55,6 +58,8 @@ public class LibraryLogicTests
         Assert.Equal(new[] { 5f, 150f, 7f }, values());        // "late" waits for its first key
         board.Update(Elapsed(1));
         Assert.Equal(new[] { 10f, 250f, 5f }, values());       // "Default" is past its last key, the others go on
+        board.InterpolateFloat(0.25f);
+        Assert.Equal(new[] { 2.5f, 125f, 5f }, values());      // at the time asked for
     }
 
     [Fact]
@@ -71,6 +76,9 @@ public class LibraryLogicTests
             return fired;
         };
         Assert.Equal("", run(1));                              // not started
+        board.FireEvent(0.6f);
+        Assert.Equal("a", fired);
+        fired = "";
         board.Start();
         Assert.Equal("a", run(0.6));
         Assert.Equal("ab", run(1));
@@ -93,6 +101,7 @@ public class LibraryLogicTests
         Assert.True(stop.Y == 0 && stop.X > -10 && stop.X < -5, stop.ToString());
         Assert.False(Collision.PolygonFutureCollison(a, c, stop));
         Assert.Equal(Vector2.Zero, Collision.PolygonGoToCollision(a, c, new Vector2(0, -20), 1));
+        Assert.Equal(Vector2.Zero, Collision.PolygonGoToCollision(a, Square(5, 5), Vector2.Zero, 1));   // touching and still
         Assert.InRange(Collision.PolygonGoToCollision(a, c, new Vector2(10, 0), new Vector2(-10, 0), 1).X, 1f, 5f);
         Polygon2D triangle = new Polygon2D(new Vector2(0, 0), new Vector2(10, 0), new Vector2(0, 10));
         Assert.True(Collision.PointInPolygon(new Vector2(2, 2), triangle));
@@ -150,6 +159,17 @@ public class LibraryLogicTests
         animation.TimePos = 0.75f;
         animation.Update(TimeSpan.Zero, Matrix.CreateTranslation(0, 1, 0));
         Assert.Equal(new Vector3(7, 1, 0), animation.skinTransforms[0].Translation);
+        animation.Update(S(0.15), Matrix.Identity);            // past the end: back to the first key
+        Assert.Equal(0f, animation.skinTransforms[0].Translation.X);
+        animation.Play(1, false);
+        animation.Update(S(0.5), Matrix.Identity);             // played to the end: the last key
+        Assert.Equal(10f, animation.skinTransforms[0].Translation.X);
+        animation.Play(1, false);
+        animation.Update(S(0.25), Matrix.Identity);            // and again from the start
+        Assert.Equal(5f, animation.skinTransforms[0].Translation.X);
+        animation.TimePos = 2;
+        animation.Update(TimeSpan.Zero, Matrix.Identity);
+        Assert.Equal(1f, animation.TimePos);
     }
 
     [Theory]
@@ -186,5 +206,15 @@ public class LibraryLogicTests
     public void ReadFloat3MakesAVector3()
     {
         Assert.Equal(new Vector3(1, 2.5f, -3), XNAXML.ReadFloat3("1 2.5 -3"));
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");  // a comma for the decimal point
+        try
+        {
+            Assert.Equal(new Vector3(1, 2.5f, -3), XNAXML.ReadFloat3("1 2.5 -3"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }

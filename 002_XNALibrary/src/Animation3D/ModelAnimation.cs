@@ -182,8 +182,8 @@ namespace XNALibrary
         public void SetTimePosition(float timePos)
         {
             this.timePos = MathHelper.Clamp(timePos, 0, 1);
-            currentTime = TimeSpan.FromSeconds(MathHelper.Lerp(0, (float)Duration.TotalSeconds, timePos));
-            currentKeyframe = (int)MathHelper.Lerp(0, (keyframes.Count - 1), timePos);
+            currentTime = TimeSpan.FromSeconds(MathHelper.Lerp(0, (float)Duration.TotalSeconds, this.timePos));
+            currentKeyframe = (int)MathHelper.Lerp(0, (keyframes.Count - 1), this.timePos);
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace XNALibrary
         /// </summary>
         public void Play()
         {
-            if (currentKeyframe == keyframes.Count - 1)
+            if (currentKeyframe >= keyframes.Count - 1)
             {
                 currentTime = TimeSpan.Zero;
                 currentKeyframe = 0;
@@ -210,7 +210,7 @@ namespace XNALibrary
         /// </summary>
         public void Play(int loopNumber, bool loopBack)
         {
-            if (currentKeyframe == keyframes.Count - 1)
+            if (currentKeyframe >= keyframes.Count - 1)
             {
                 currentTime = TimeSpan.Zero;
                 currentKeyframe = 0;
@@ -317,7 +317,7 @@ namespace XNALibrary
                     }
                 }
                 //Go back to the start of the animation
-                if (time > currentTime)
+                if (time < currentTime)
                 {
                     currentKeyframe = 0;
                     skinningData.BindPose.CopyTo(boneTransforms, 0);
@@ -325,7 +325,7 @@ namespace XNALibrary
                 currentTime = time;
 
                 //Find the next keyframe for bone transforms
-                for (int keyframe = currentKeyframe; keyframe < keyframes.Count - 1; keyframe++)
+                for (int keyframe = currentKeyframe; keyframe < keyframes.Count; keyframe++)
                 {
                     if (keyframes[keyframe].Time > currentTime)
                         break;

@@ -61,6 +61,13 @@ namespace XNALibrary
                         * Matrix.CreateRotationZ(spriteA.Rotation)
                         * Matrix.CreateTranslation(new Vector3(spriteA.Position, 0.0f));
                 }
+                if (spriteA.Effect == (SpriteEffects.FlipHorizontally | SpriteEffects.FlipVertically))
+                {
+                    spriteAMatrix = Matrix.CreateTranslation(new Vector3(-spriteA.Origin, 0.0f))
+                        * Matrix.CreateScale(spriteA.Scale.X * -1, spriteA.Scale.Y * -1, 1)
+                        * Matrix.CreateRotationZ(spriteA.Rotation)
+                        * Matrix.CreateTranslation(new Vector3(spriteA.Position, 0.0f));
+                }
 
                 if (spriteB.Effect == SpriteEffects.None)
                 {
@@ -80,6 +87,13 @@ namespace XNALibrary
                 {
                     spriteBMatrix = Matrix.CreateTranslation(new Vector3(-spriteB.Origin, 0.0f))
                         * Matrix.CreateScale(spriteB.Scale.X, spriteB.Scale.Y * -1, 1)
+                        * Matrix.CreateRotationZ(spriteB.Rotation)
+                        * Matrix.CreateTranslation(new Vector3(spriteB.Position, 0.0f));
+                }
+                if (spriteB.Effect == (SpriteEffects.FlipHorizontally | SpriteEffects.FlipVertically))
+                {
+                    spriteBMatrix = Matrix.CreateTranslation(new Vector3(-spriteB.Origin, 0.0f))
+                        * Matrix.CreateScale(spriteB.Scale.X * -1, spriteB.Scale.Y * -1, 1)
                         * Matrix.CreateRotationZ(spriteB.Rotation)
                         * Matrix.CreateTranslation(new Vector3(spriteB.Position, 0.0f));
                 }
@@ -272,7 +286,8 @@ namespace XNALibrary
                 if (PolygonCollision(stationary, moved))
                 {
                     Vector2 theVelocity = velocity;
-                    theVelocity.Normalize();
+                    if (theVelocity != Vector2.Zero)
+                        theVelocity.Normalize();
                     return movement * (i - 1) - theVelocity * collisionPadding;
                 }
             }
@@ -320,7 +335,8 @@ namespace XNALibrary
                 if (PolygonCollision(moved2, moved1))
                 {
                     Vector2 theVelocity = velocity;
-                    theVelocity.Normalize();
+                    if (theVelocity != Vector2.Zero)
+                        theVelocity.Normalize();
                     return movement * (i - 1) - theVelocity * collisionPadding;
                 }
             }

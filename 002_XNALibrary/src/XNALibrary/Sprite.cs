@@ -49,6 +49,7 @@ namespace XNALibrary
         {
             animations = new Dictionary<string, Animation>();
             color = Color.White;
+            defaultColor = color;
             depth = 0f;
             effect = SpriteEffects.None;
             position = Vector2.Zero;
@@ -63,6 +64,7 @@ namespace XNALibrary
             animations = new Dictionary<string, Animation>();
             this.assetName = assetName;
             color = Color.White;
+            defaultColor = color;
             depth = 0f;
             effect = SpriteEffects.None;
             position = Vector2.Zero;
@@ -523,6 +525,7 @@ namespace XNALibrary
 
         public void PlayAnimation(string animationKey)
         {
+            spriteState = state.Animating;
             if ((animationKey == "none") || (animationKey == "None") || (animationKey == "NONE"))
             {
                 frameStart = 0;
@@ -546,6 +549,7 @@ namespace XNALibrary
 
         public void PlayAnimation(string animationKey, int loopNumber)
         {
+            spriteState = state.Animating;
             if ((animationKey == "none") || (animationKey == "None") || (animationKey == "NONE"))
             {
                 frameStart = 0;

@@ -168,9 +168,10 @@ namespace XNALibrary
 
         protected override void Dispose(bool disposing)
         {
-            soundBank.Dispose();
-            waveBank.Dispose();
-            engine.Dispose();
+            soundBank?.Dispose();
+            waveBank?.Dispose();
+            engine?.Dispose();
+            content.Dispose();
 
             base.Dispose(disposing);
         }

@@ -75,7 +75,7 @@ namespace XNALibrary
             currKey = null;
             for (int i = 0; i < eventKeys.Count; i++)
             {
-                if (positionInTime >= eventKeys[i].time)
+                if (time >= eventKeys[i].time.TotalSeconds)
                 {
                     currKey = eventKeys[i];
 
@@ -84,7 +84,7 @@ namespace XNALibrary
 
             for (int i = 0; i < eventKeys.Count; i++)
             {
-                if (positionInTime >= eventKeys[i].time && eventKeys[i].eventFired == false)
+                if (time >= eventKeys[i].time.TotalSeconds && eventKeys[i].eventFired == false)
                 {
                     eventKeys[i].CallEvent(this, null);
                     Debug.WriteLine("Called" + currKey.eventFired.ToString());

@@ -70,9 +70,9 @@ namespace XNALibrary
 			//Add points to the center's offset
 			float incr = MathHelper.TwoPi / fidelity;
 
-			for (float i = 0; i < MathHelper.TwoPi; i = i + incr)
+			for (int i = 0; i < fidelity; i++)
 			{
-				AddPoint(new Vector2((float)Math.Cos(i) * radius, (float)Math.Sin(i) * radius));
+				AddPoint(new Vector2((float)Math.Cos(i * incr) * radius, (float)Math.Sin(i * incr) * radius));
 			}
 		}
 

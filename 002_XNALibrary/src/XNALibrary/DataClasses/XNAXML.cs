@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Microsoft.Xna.Framework;
 
 namespace XNALibrary
@@ -19,7 +20,7 @@ namespace XNALibrary
             float3 = float3.Remove(0, add2.Length + 1);
             string add3 = float3.Substring(0, float3.Length);
 
-            return new Vector3(float.Parse(add), float.Parse(add2), float.Parse(add3));
+            return new Vector3(float.Parse(add, CultureInfo.InvariantCulture), float.Parse(add2, CultureInfo.InvariantCulture), float.Parse(add3, CultureInfo.InvariantCulture));
         }
         #endregion
     }

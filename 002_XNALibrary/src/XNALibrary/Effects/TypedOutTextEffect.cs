@@ -112,7 +112,7 @@ namespace XNALibrary
 
                 int max = text.text.Length;
                 int letterCount = displayedText[posInList].Length;
-                float letterSpeed = (float)text.time.TotalMilliseconds / max;
+                float letterSpeed = (float)text.time.TotalMilliseconds / Math.Max(max, 1);
 
                 if (posInTime.TotalMilliseconds - (letterCount * letterSpeed) > letterSpeed)
                 {

@@ -40,11 +40,11 @@ namespace XNALibrary
 
         #endregion
 
-        //these are timers used for buttons if the thumbstick is held down
-        int thumbStickUpTimer = 15;
-        int thumbStickDownTimer = 15;
-        int thumbStickLeftTimer = 15;
-        int thumbStickRightTimer = 15;
+        //these are timers used for buttons if the thumbstick is held down, one for each player's left and right stick
+        int[,] thumbStickUpTimer = { { 15, 15 }, { 15, 15 }, { 15, 15 }, { 15, 15 } };
+        int[,] thumbStickDownTimer = { { 15, 15 }, { 15, 15 }, { 15, 15 }, { 15, 15 } };
+        int[,] thumbStickLeftTimer = { { 15, 15 }, { 15, 15 }, { 15, 15 }, { 15, 15 } };
+        int[,] thumbStickRightTimer = { { 15, 15 }, { 15, 15 }, { 15, 15 }, { 15, 15 } };
 
         public InputManager(Game game)
             : base(game)
@@ -260,13 +260,13 @@ namespace XNALibrary
         public bool ThumbStickTimedUp(PlayerIndex playerIndex, bool isRightStick)
         {
             if (ThumbStickPositionY(playerIndex, isRightStick) < -0.9f)
-                thumbStickUpTimer++;
+                thumbStickUpTimer[(int)playerIndex, isRightStick ? 1 : 0]++;
             else
-                thumbStickUpTimer = 15;
+                thumbStickUpTimer[(int)playerIndex, isRightStick ? 1 : 0] = 15;
 
-            if (thumbStickUpTimer > 15)
+            if (thumbStickUpTimer[(int)playerIndex, isRightStick ? 1 : 0] > 15)
             {
-                thumbStickUpTimer = 0;
+                thumbStickUpTimer[(int)playerIndex, isRightStick ? 1 : 0] = 0;
                 return true;
             }
             else
@@ -285,12 +285,12 @@ namespace XNALibrary
         public bool ThumbStickTimedDown(PlayerIndex playerIndex, bool isRightStick)
         {
             if (ThumbStickPositionY(playerIndex, isRightStick) > 0.9f)
-                thumbStickDownTimer++;
+                thumbStickDownTimer[(int)playerIndex, isRightStick ? 1 : 0]++;
             else
-                thumbStickDownTimer = 15;
-            if (thumbStickDownTimer > 15)
+                thumbStickDownTimer[(int)playerIndex, isRightStick ? 1 : 0] = 15;
+            if (thumbStickDownTimer[(int)playerIndex, isRightStick ? 1 : 0] > 15)
             {
-                thumbStickDownTimer = 0;
+                thumbStickDownTimer[(int)playerIndex, isRightStick ? 1 : 0] = 0;
                 return true;
             }
             else
@@ -309,13 +309,13 @@ namespace XNALibrary
         public bool ThumbStickTimedLeft(PlayerIndex playerIndex, bool isRightStick)
         {
             if (ThumbStickPositionX(playerIndex, isRightStick) < -0.9f)
-                thumbStickLeftTimer++;
+                thumbStickLeftTimer[(int)playerIndex, isRightStick ? 1 : 0]++;
             else
-                thumbStickLeftTimer = 15;
+                thumbStickLeftTimer[(int)playerIndex, isRightStick ? 1 : 0] = 15;
 
-            if (thumbStickLeftTimer > 15)
+            if (thumbStickLeftTimer[(int)playerIndex, isRightStick ? 1 : 0] > 15)
             {
-                thumbStickLeftTimer = 0;
+                thumbStickLeftTimer[(int)playerIndex, isRightStick ? 1 : 0] = 0;
                 return true;
             }
             else
@@ -334,13 +334,13 @@ namespace XNALibrary
         public bool ThumbStickTimedRight(PlayerIndex playerIndex, bool isRightStick)
         {
             if (ThumbStickPositionX(playerIndex, isRightStick) > 0.9f)
-                thumbStickRightTimer++;
+                thumbStickRightTimer[(int)playerIndex, isRightStick ? 1 : 0]++;
             else
-                thumbStickRightTimer = 15;
+                thumbStickRightTimer[(int)playerIndex, isRightStick ? 1 : 0] = 15;
 
-            if (thumbStickRightTimer > 15)
+            if (thumbStickRightTimer[(int)playerIndex, isRightStick ? 1 : 0] > 15)
             {
-                thumbStickRightTimer = 0;
+                thumbStickRightTimer[(int)playerIndex, isRightStick ? 1 : 0] = 0;
                 return true;
             }
             else
@@ -357,12 +357,12 @@ namespace XNALibrary
             if (isRightStick)
             {
                 return new Vector2(gamePads[(int)playerIndex].ThumbSticks.Right.X - prevGamePads[(int)playerIndex].ThumbSticks.Right.X,
-                    -prevGamePads[(int)playerIndex].ThumbSticks.Right.Y + gamePads[(int)playerIndex].ThumbSticks.Right.Y);
+                    prevGamePads[(int)playerIndex].ThumbSticks.Right.Y - gamePads[(int)playerIndex].ThumbSticks.Right.Y);
             }
             else
             {
                 return new Vector2(gamePads[(int)playerIndex].ThumbSticks.Left.X - prevGamePads[(int)playerIndex].ThumbSticks.Left.X,
-                    -prevGamePads[(int)playerIndex].ThumbSticks.Left.Y + gamePads[(int)playerIndex].ThumbSticks.Left.Y);
+                    prevGamePads[(int)playerIndex].ThumbSticks.Left.Y - gamePads[(int)playerIndex].ThumbSticks.Left.Y);
             }
         }
 
@@ -393,11 +393,11 @@ namespace XNALibrary
         {
             if (isRightStick)
             {
-                return -prevGamePads[(int)playerIndex].ThumbSticks.Right.Y + gamePads[(int)playerIndex].ThumbSticks.Right.Y;
+                return prevGamePads[(int)playerIndex].ThumbSticks.Right.Y - gamePads[(int)playerIndex].ThumbSticks.Right.Y;
             }
             else
             {
-                return -prevGamePads[(int)playerIndex].ThumbSticks.Left.Y + gamePads[(int)playerIndex].ThumbSticks.Left.Y;
+                return prevGamePads[(int)playerIndex].ThumbSticks.Left.Y - gamePads[(int)playerIndex].ThumbSticks.Left.Y;
             }
         }
 

@@ -76,12 +76,14 @@ namespace XNALibrary
 
 		public override void Update(GameTime gameTime)
 		{
-			for (int i = 0; i < screens.Count(); i++)
+			// A swap moves screens to the end: each screen is updated once, in the order of the frame's start
+			Screen[] current = screens.Values.ToArray();
+			for (int i = 0; i < current.Length; i++)
 			{
-				if (!(screens.ElementAt(i).Value.CurrentScreenState == Screen.ScreenState.Hidden || 
-					screens.ElementAt(i).Value.CurrentScreenState == Screen.ScreenState.CoveredBy))
+				if (!(current[i].CurrentScreenState == Screen.ScreenState.Hidden || 
+					current[i].CurrentScreenState == Screen.ScreenState.CoveredBy))
 				{
-					screens.ElementAt(i).Value.Update(gameTime);
+					current[i].Update(gameTime);
 				}
 			}
 			base.Update(gameTime);
@@ -270,6 +272,13 @@ namespace XNALibrary
 			for (int i = 0; i < screens.Count; i++)
 			{
 				tempList.Add(screens.ElementAt(i).Key, screens.ElementAt(i).Value);
+			}
+			// A removed key is added back in its old place, so the screens are added again in their new order
+			screens.Clear();
+			foreach (KeyValuePair<string, Screen> screen in tempList)
+			{
+				if (screen.Key != fromScreen && screen.Key != toScreen)
+					screens.Add(screen.Key, screen.Value);
 			}
 			screens.Remove(fromScreen);
 			screens.Add(fromScreen, tempList[fromScreen]);

@@ -142,7 +142,7 @@ namespace XNALibrary
 
                 for (int i = 0; i < connectedSprite.frameKeys.Count; i++)
                 {
-                    if (positionInTime >= connectedSprite.frameKeys[i].time)
+                    if (time >= connectedSprite.frameKeys[i].time.TotalSeconds)
                     {
                         currKey = connectedSprite.frameKeys[i];
                         if (i == connectedSprite.frameKeys.Count - 1)
@@ -165,7 +165,7 @@ namespace XNALibrary
                     // get lerp value of interpolated frame
                     float ratio;
 
-                    ratio = (float)((positionInTime.TotalSeconds - currKey.time.TotalSeconds) / (nextKey.time.TotalSeconds - currKey.time.TotalSeconds));
+                    ratio = (float)((time - currKey.time.TotalSeconds) / (nextKey.time.TotalSeconds - currKey.time.TotalSeconds));
 
                     connectedSprite.connectedSprite.CurrFrame = MathHelper.Lerp((int)currKey.Value, (int)nextKey.Value, ratio);
                 }
@@ -187,7 +187,7 @@ namespace XNALibrary
 
                 for (int i = 0; i < connectedSprite.positionKeys.Count; i++)
                 {
-                    if (positionInTime >= connectedSprite.positionKeys[i].time)
+                    if (time >= connectedSprite.positionKeys[i].time.TotalSeconds)
                     {
                         currKey = connectedSprite.positionKeys[i];
                         if (i == connectedSprite.positionKeys.Count - 1)
@@ -210,7 +210,7 @@ namespace XNALibrary
                     // get lerp value of interpolated position
                     float ratio;
 
-                    ratio = (float)((positionInTime.TotalSeconds - currKey.time.TotalSeconds) / (nextKey.time.TotalSeconds - currKey.time.TotalSeconds));
+                    ratio = (float)((time - currKey.time.TotalSeconds) / (nextKey.time.TotalSeconds - currKey.time.TotalSeconds));
                     Vector2 positionCurr = (Vector2)currKey.Value, positionNext = (Vector2)nextKey.Value;
 
                     connectedSprite.connectedSprite.Position = new Vector2
@@ -236,7 +236,7 @@ namespace XNALibrary
 
                 for (int i = 0; i < connectedSprite.scaleKeys.Count; i++)
                 {
-                    if (positionInTime >= connectedSprite.scaleKeys[i].time)
+                    if (time >= connectedSprite.scaleKeys[i].time.TotalSeconds)
                     {
                         currKey = connectedSprite.scaleKeys[i];
                         if (i == connectedSprite.scaleKeys.Count - 1)
@@ -259,7 +259,7 @@ namespace XNALibrary
                     // get lerp value of interpolated scale
                     float ratio;
 
-                    ratio = (float)((positionInTime.TotalSeconds - currKey.time.TotalSeconds) / (nextKey.time.TotalSeconds - currKey.time.TotalSeconds));
+                    ratio = (float)((time - currKey.time.TotalSeconds) / (nextKey.time.TotalSeconds - currKey.time.TotalSeconds));
                     Vector2 scaleCurr = (Vector2)currKey.Value, scaleNext = (Vector2)nextKey.Value;
 
                     connectedSprite.connectedSprite.Scale = new Vector2
@@ -285,7 +285,7 @@ namespace XNALibrary
 
                 for (int i = 0; i < connectedSprite.opacityKeys.Count; i++)
                 {
-                    if (positionInTime >= connectedSprite.opacityKeys[i].time)
+                    if (time >= connectedSprite.opacityKeys[i].time.TotalSeconds)
                     {
                         currKey = connectedSprite.opacityKeys[i];
                         if (i == connectedSprite.opacityKeys.Count - 1)
@@ -308,7 +308,7 @@ namespace XNALibrary
                     // get lerp value of interpolated opacity
                     float ratio;
 
-                    ratio = (float)((positionInTime.TotalSeconds - currKey.time.TotalSeconds) / (nextKey.time.TotalSeconds - currKey.time.TotalSeconds));
+                    ratio = (float)((time - currKey.time.TotalSeconds) / (nextKey.time.TotalSeconds - currKey.time.TotalSeconds));
 
                     connectedSprite.connectedSprite.Opacity = MathHelper.Lerp((float)currKey.Value, (float)nextKey.Value, ratio);
                 }
@@ -330,7 +330,7 @@ namespace XNALibrary
 
                 for (int i = 0; i < connectedSprite.colorKeys.Count; i++)
                 {
-                    if (positionInTime >= connectedSprite.colorKeys[i].time)
+                    if (time >= connectedSprite.colorKeys[i].time.TotalSeconds)
                     {
                         currKey = connectedSprite.colorKeys[i];
                         if (i == connectedSprite.colorKeys.Count - 1)
@@ -362,7 +362,7 @@ namespace XNALibrary
                     greenNext = colorNext.G;
                     blueNext = colorNext.B;
 
-                    ratio = (float)((positionInTime.TotalSeconds - currKey.time.TotalSeconds) / (nextKey.time.TotalSeconds - currKey.time.TotalSeconds));
+                    ratio = (float)((time - currKey.time.TotalSeconds) / (nextKey.time.TotalSeconds - currKey.time.TotalSeconds));
 
                     red = MathHelper.Lerp(redCurr, redNext, ratio);
                     green = MathHelper.Lerp(greenCurr, greenNext, ratio);

@@ -94,7 +94,7 @@ namespace XNALibrary
         }
         
         /// <summary>
-        /// This is the interpolation. It compares the current time to the time assigned to the keyframes, gettting the keys,
+        /// This is the interpolation. It compares the given time to the time assigned to the keyframes, gettting the keys,
         /// before and the next as well as the lerp percentage between them. The values of those keys are assigned to the key found
         /// in the parameter.
         /// </summary>
@@ -107,7 +107,7 @@ namespace XNALibrary
                 nextKey = null;
                 for (int i = 0; i < linked.floats.Count; i++)
                 {
-                    if (positionInTime >= linked.floats[i].time)
+                    if (time >= linked.floats[i].time.TotalSeconds)
                     {
                         currKey = linked.floats[i];
                         if (i == linked.floats.Count - 1)
@@ -122,7 +122,7 @@ namespace XNALibrary
 
                 if (currKey != null && nextKey != null)
                 {
-                    float interpTime = (float)((positionInTime.TotalSeconds - currKey.time.TotalSeconds) / (nextKey.time.TotalSeconds - currKey.time.TotalSeconds));
+                    float interpTime = (float)((time - currKey.time.TotalSeconds) / (nextKey.time.TotalSeconds - currKey.time.TotalSeconds));
 
                     linked.connectedType = MathHelper.Lerp((float)currKey.Value, (float)nextKey.Value, interpTime);
                 }
